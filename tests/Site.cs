@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Sellerex.Tests
+{
+    // Builds the site, starts a copy of web/ with start.sh on a free loopback port and a fresh vote.mdb.
+    public class Site : IDisposable
+    {
+        public readonly string Root;
+        public readonly string Url;
+        private readonly Process server;
+
+        public Site()
+        {
+            string repo = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "sellerex.csproj"))) repo = Path.GetDirectoryName(repo);
+            Run("dotnet", "build \"" + Path.Combine(repo, "sellerex.csproj") + "\"");
+            Root = Path.Combine(Path.GetTempPath(), "sellerex-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(Path.Combine(repo, "web"), "*", SearchOption.AllDirectories))
+            {
+                if (Path.GetFileName(file).StartsWith("vote.mdb")) continue;
+                string target = Path.Combine(Root, Path.GetRelativePath(Path.Combine(repo, "web"), file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            // reads the captcha as a person reads the image
+            File.WriteAllText(Path.Combine(Root, "code.aspx"), "<%@ Page Language=\"C#\" %><%= Session[\"code\"] %>");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Url = "http://127.0.0.1:" + port + "/";
+            server = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(repo, "start.sh") + "\" " + port + " \"" + Root + "\"") { RedirectStandardOutput = true });
+            var client = new HttpClient();
+            for (int i = 0; i < 120; i++)
+            {
+                try
+                {
+                    if (client.GetAsync(Url + "login.aspx").Result.StatusCode == HttpStatusCode.OK) return;
+                }
+                catch (AggregateException) { }
+                Thread.Sleep(1000);
+            }
+            throw new Exception("the site did not start");
+        }
+
+        private static void Run(string file, string args)
+        {
+            var p = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true });
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            if (p.ExitCode != 0) throw new Exception(output);
+        }
+
+        public void Dispose()
+        {
+            server.Kill(true);
+            server.WaitForExit();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    [CollectionDefinition("site")]
+    public class SiteCollection : ICollectionFixture<Site> { }
+
+    // One visitor: keeps cookies and posts forms back with their hidden fields, as a browser does.
+    public class Browser
+    {
+        private readonly HttpClient client;
+        private string page = "";
+        public HttpResponseMessage Last;
+
+        public Browser(Site site)
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false })
+            {
+                BaseAddress = new Uri(site.Url)
+            };
+        }
+
+        public string Get(string path)
+        {
+            Last = client.GetAsync(path).Result;
+            page = Last.Content.ReadAsStringAsync().Result;
+            return page;
+        }
+
+        // posts the last page's form to path, pressing the control named button
+        public string Post(string path, string button, params string[] fields)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            if (button.StartsWith("__doPostBack:")) form["__EVENTTARGET"] = button.Substring(13);
+            else form[button] = "x";
+            for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            Last = client.PostAsync(path, new FormUrlEncodedContent(form)).Result;
+            page = Last.Content.ReadAsStringAsync().Result;
+            return page;
+        }
+
+        public string Captcha()
+        {
+            client.GetAsync("GetCode.aspx").Result.EnsureSuccessStatusCode();
+            return client.GetStringAsync("code.aspx").Result.Trim();
+        }
+
+        public string LogIn(string user = "admin", string password = "admin")
+        {
+            Get("login.aspx");
+            string code = Captcha();
+            return Post("login.aspx", "login", "username", user, "password", password, "yz", code);
+        }
+    }
+}
