@@ -108,6 +108,51 @@ namespace Sellerex.Tests
             return page;
         }
 
+        // the form field of the row checkbox whose ToolTip is id
+        public string Tick(string id)
+        {
+            return Regex.Match(page, "<span title=\"" + id + "\"><input [^>]*name=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        // the first number after text in the last page, e.g. a row's id in its links
+        public string IdAfter(string text, string link)
+        {
+            int at = page.IndexOf(text);
+            Assert.True(at >= 0, text + " not listed");
+            return Regex.Match(page.Substring(at), Regex.Escape(link) + "(\\d+)").Groups[1].Value;
+        }
+
+        public string AddPoll(string subject, string qx = "2099-12-31")
+        {
+            Get("admin_subject_add.aspx");
+            Post("admin_subject_add.aspx", "submit", "subject", subject, "qx", qx);
+            Get("admin_subject.aspx");
+            return IdAfter(">" + subject + "<", "admin_subject_modify.aspx?id=");
+        }
+
+        public string AddTitle(string sid, string title, string ms = "1")
+        {
+            Get("admin_title_add.aspx?sid=" + sid);
+            Post("admin_title_add.aspx?sid=" + sid, "submit", "sid", sid, "title", title, "ms", ms, "listType", "1", "listRows", "2");
+            Get("admin_title.aspx?sid=" + sid);
+            return IdAfter(">" + title + "<", "admin_title_modify.aspx?id=");
+        }
+
+        public string AddAnswer(string tid, string question, string ps = "0")
+        {
+            Get("admin_question_add.aspx?tid=" + tid);
+            Post("admin_question_add.aspx?tid=" + tid, "submit", "tid", tid, "question", question, "ps", ps);
+            Get("admin_question.aspx?tid=" + tid);
+            return IdAfter(">" + question + "<", "admin_question_modify.aspx?id=");
+        }
+
+        public string Settings(string restrictIP, string allowView, string refuseTime, string userInfo, string systemUrl = "http://127.0.0.1:8080/")
+        {
+            Get("admin_system.aspx");
+            return Post("admin_system.aspx", "btn", "WebName", "雪晖投票系统", "WebUrl", "http://127.0.0.1:8080/", "SystemUrl", systemUrl,
+                "restrictIP", restrictIP, "AllowView", allowView, "refuseTime", refuseTime, "getuserinfo", userInfo);
+        }
+
         public string Captcha()
         {
             client.GetAsync("GetCode.aspx").Result.EnsureSuccessStatusCode();
