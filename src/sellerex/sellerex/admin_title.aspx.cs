@@ -109,7 +109,7 @@ namespace sellerex
 	    {
 		    this.recordlbl.Text = cnt.ToString();
 		    this.pageslbl.Text = this.table2.PageCount.ToString();
-            this.pagelbl.Text = this.table2.CurrentPageIndex.ToString();
+            this.pagelbl.Text = (this.table2.CurrentPageIndex + 1).ToString();
 	    }
 
 	    //绑定主题
