@@ -28,12 +28,8 @@ namespace sellerex
             string type = title["ms"].ToString().Trim() == "2" ? "checkbox" : "radio";
             int rows = Convert.ToInt32(title["listrows"]);
             int n = 0;
-            foreach (DataRow answer in answers.Rows)
+            foreach (DataRow answer in AnswersOf(title))
             {
-                if (answer["tid"].ToString() != title["id"].ToString())
-                {
-                    continue;
-                }
                 //横向排列时每行listrows个答案，否则每行一个
                 if (n > 0 && (title["listtype"].ToString().Trim() == "2" || rows < 1 || n % rows == 0))
                 {

@@ -24,9 +24,9 @@ namespace sellerex
             foreach (DataRow title in titles.Rows)
             {
                 string values = Request.Form[title["id"].ToString()] ?? "";
-                foreach (DataRow answer in answers.Rows)
+                foreach (DataRow answer in AnswersOf(title))
                 {
-                    if (answer["tid"].ToString() == title["id"].ToString() && Array.IndexOf(values.Split(','), answer["id"].ToString()) >= 0)
+                    if (Array.IndexOf(values.Split(','), answer["id"].ToString()) >= 0)
                     {
                         chosen += answer["id"] + ",";
                     }

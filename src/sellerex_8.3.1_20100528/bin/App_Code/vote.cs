@@ -60,6 +60,12 @@ namespace sellerex
             }
         }
 
+        //一个问题的答案
+        protected DataRow[] AnswersOf(DataRow title)
+        {
+            return Array.FindAll(answers.Select(), answer => answer["tid"].ToString() == title["id"].ToString());
+        }
+
         public string ShowColor(int i)
         {
             if (0 == i % 2)
