@@ -84,7 +84,7 @@ namespace System.Data.OleDb
         }
     }
 
-    public class OleDbCommand : IDisposable
+    public class OleDbCommand
     {
         public string CommandText;
         public CommandType CommandType = CommandType.Text;
