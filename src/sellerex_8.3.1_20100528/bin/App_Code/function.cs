@@ -47,7 +47,7 @@ namespace sellerex
             response.Write("<tr>");
             response.Write("<td bgcolor=\"#ECF5FF\" align=\"center\" height=\"100\">");
             response.Write("<label id=\"errmsg\" name=\"errmsg\">" + msg + "</label><br/><br/>");
-            response.Write("<a href=\"" + request.ServerVariables["HTTP_REFERER"] + "\">点击返回</a>");
+            response.Write("<a href=\"" + HttpUtility.HtmlEncode(request.ServerVariables["HTTP_REFERER"]) + "\">点击返回</a>");
             response.Write("</td>");
             response.Write("</tr>");
             response.Write("</table>");
@@ -160,7 +160,7 @@ namespace sellerex
             response.Write("<tr>");
             response.Write("<td bgcolor=\"#ECF5FF\" align=\"center\" height=\"100\">");
             response.Write("<label id=\"msg\" name=\"msg\">" + message + "</label><br/><br/>");
-            response.Write("<a href=\"" + HttpContext.Current.Request.ServerVariables["HTTP_REFERER"] + "\">点此返回操作</a>&nbsp&nbsp");
+            response.Write("<a href=\"" + HttpUtility.HtmlEncode(HttpContext.Current.Request.ServerVariables["HTTP_REFERER"]) + "\">点此返回操作</a>&nbsp&nbsp");
             response.Write("<a href=\"admin_index.aspx\" target='_top'>进入管理首页</a>");
             response.Write("</td>");
             response.Write("</tr>");
