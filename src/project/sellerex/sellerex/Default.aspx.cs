@@ -38,6 +38,12 @@ namespace sellerex
                 UserName = function.nohtml(Request["username"]);
                 PassWord = FormsAuthentication.HashPasswordForStoringInConfigFile(function.nohtml(Request["password"]), "md5").Trim();
                 code = Request["yz"];
+                if (code == null || Session["code"].ToString() != code.Trim().ToUpper())
+                {
+                    Response.Write("<script language='javascript' type='text/javascript'>alert('验证码错误');location.href='login.aspx';</script>");
+                    connection.Close();
+                    Response.End();
+                }
 
                 sql = "SELECT username,[password] FROM XH_Config where username=?";
                 OleDbCommand myCmd = new OleDbCommand(sql, connection);
@@ -59,12 +65,6 @@ namespace sellerex
                         connection.Close();
                         Response.End();
                     }
-                    if (code == null || Session["code"].ToString() != code.Trim().ToUpper())
-                    {
-                        Response.Write("<script language='javascript' type='text/javascript'>alert('验证码错误');location.href='login.aspx';</script>");
-                        connection.Close();
-                        Response.End();
-                    }
 
                     Session["admin"] = dataReader.GetString(0).Trim();
                     Response.Redirect("admin_index.aspx");
@@ -78,6 +78,7 @@ namespace sellerex
             finally
             {
                 connection.Close();
+                Session.Remove("code");
             }
         }
 
