@@ -170,9 +170,16 @@ namespace sellerex
                 {
                     connection.Close();
                     connection.Open();
-                    OleDbCommand myCmd = new OleDbCommand("select * from xh_title where title=?", connection);
+                    OleDbCommand myCmd = new OleDbCommand("select * from xh_title where title=? and id<>?", connection);
                     myCmd.Parameters.AddWithValue("@title", Request["title"].Trim());
+                    myCmd.Parameters.AddWithValue("@id", Request["id"].Trim());
                     OleDbDataReader dataReader = myCmd.ExecuteReader();
+                    if (dataReader.HasRows)
+                    {
+                        dataReader.Close();
+                        function.showErr("已经存在此投票问题", Response, Request);
+                    }
+                    dataReader.Close();
 
                     myCmd = new OleDbCommand("update xh_title set sid=?,title=?,ms=?,listType=?,listRows=? where id=?", connection);
                     myCmd.Parameters.AddWithValue("@sid", Request["sid"].Trim());
