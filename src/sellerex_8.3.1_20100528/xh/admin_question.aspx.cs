@@ -66,7 +66,8 @@ namespace sellerex
                             cmd.ExecuteNonQuery();
 
                             //减去当前票数
-                            cmd.CommandText = "update xh_title set vcount=vcount - " + ps.ToString() + " where id=" + tid;
+                            cmd.CommandText = "update xh_title set vcount=vcount - " + ps.ToString() + " where id=?";
+                            cmd.Parameters.AddWithValue("?", tid);
                             cmd.ExecuteNonQuery();
 
                         }
@@ -262,7 +263,20 @@ namespace sellerex
             OleDbConnection oleConn = new conn().CreateConnection();
             try
             {
-                OleDbCommand cmd = new OleDbCommand("delete from xh_question where id in (" + sid.Trim() + ")", oleConn);
+                //减去所选答案的票数
+                OleDbCommand cmd = new OleDbCommand("select * from xh_question where id in (" + sid.Trim() + ")", oleConn);
+                OleDbDataReader dr = cmd.ExecuteReader();
+                OleDbCommand update = new OleDbCommand("update xh_title set vcount=vcount - ? where id=?", oleConn);
+                while (dr.Read())
+                {
+                    update.Parameters.Clear();
+                    update.Parameters.AddWithValue("?", dr["ps"]);
+                    update.Parameters.AddWithValue("?", dr["tid"]);
+                    update.ExecuteNonQuery();
+                }
+                dr.Close();
+
+                cmd.CommandText = "delete from xh_question where id in (" + sid.Trim() + ")";
                 cmd.ExecuteNonQuery();
             }
             finally
