@@ -16,6 +16,7 @@ namespace sellerex
         private OleDbConnection connection = new conn().CreateConnection();
         protected void Page_Load(object sender, System.EventArgs e)
 	    {
+		    connection.Close();
 		    function.check();
 	    }
 
