@@ -259,15 +259,15 @@ namespace sellerex
 			    break;
 		    }
 		    //绑定数据
-		    if(Request["sid"]!=null && Request["k"]!=null)
+		    if(!String.IsNullOrEmpty(Request["sid"]) && Request["k"]!=null)
 		    {
 			    BindData("select * from xh_title where sid=? and title like ?", Request["sid"].Trim(), "%"+Request["k"].Trim()+"%");
 		    }
-		    else if(Request["sid"]==null && Request["k"]!=null)
+		    else if(String.IsNullOrEmpty(Request["sid"]) && Request["k"]!=null)
 		    {
 			    BindData("select * from xh_title where title like ?", "%"+Request["k"]+"%");
 		    }
-		    else if(Request["sid"]!=null && Request["k"]==null)
+		    else if(!String.IsNullOrEmpty(Request["sid"]) && Request["k"]==null)
 		    {
 			    BindData("select * from xh_title where sid=?", Request["sid"].Trim());
 		    }
@@ -281,15 +281,15 @@ namespace sellerex
 			//新页面索引
 			this.table2.CurrentPageIndex = e.NewPageIndex;
 		    //绑定数据
-		    if(Request["sid"]!=null && Request["k"]!=null)
+		    if(!String.IsNullOrEmpty(Request["sid"]) && Request["k"]!=null)
 		    {
 			    BindData("select * from xh_title where sid=? and title like ?", Request["sid"].Trim(), "%"+Request["k"].Trim()+"%");
 		    }
-		    else if(Request["sid"]==null && Request["k"]!=null)
+		    else if(String.IsNullOrEmpty(Request["sid"]) && Request["k"]!=null)
 		    {
 			    BindData("select * from xh_title where title like ?", "%"+Request["k"]+"%");
 		    }
-		    else if(Request["sid"]!=null && Request["k"]==null)
+		    else if(!String.IsNullOrEmpty(Request["sid"]) && Request["k"]==null)
 		    {
 			    BindData("select * from xh_title where sid=?", Request["sid"].Trim());
 		    }
