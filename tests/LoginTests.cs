@@ -22,10 +22,15 @@ namespace Sellerex.Tests
         public void WrongPasswordOrCaptchaIsRefused()
         {
             var b = new Browser(site);
-            Assert.Contains("alert('密码错误')", b.LogIn("admin", "wrong"));
+            b.Get("login.aspx");
+            string code = b.Captcha();
+            Assert.Contains("alert('密码错误')", b.Post("login.aspx", "login", "username", "admin", "password", "wrong", "yz", code));
+            b.Get("login.aspx");
+            b.Post("login.aspx", "login", "username", "admin", "password", "admin", "yz", code);
+            Assert.Null(b.Last.Headers.Location);
             b.Get("login.aspx");
             b.Captcha();
-            Assert.Contains("alert('验证码错误')", b.Post("login.aspx", "login", "username", "admin", "password", "admin", "yz", "????"));
+            Assert.Contains("alert('验证码错误')", b.Post("login.aspx", "login", "username", "admin", "password", "wrong", "yz", "????"));
             Assert.Contains("登录失败或超时", b.Get("main.aspx"));
         }
 

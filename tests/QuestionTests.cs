@@ -33,14 +33,18 @@ namespace Sellerex.Tests
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 7);
 
             Assert.Contains("value=\"A1" + g + "\"", b.Get("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid));
-            Assert.Contains("修改信息成功", b.Post("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid, "submit", "question", "A1" + g, "ps", "10", "ttid", tid));
+            Assert.Contains("&amp;tid=" + tid + "\">点此返回操作", b.Post("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid, "submit", "question", "A1" + g, "ps", "10", "ttid", tid));
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 14);
 
             b.Get("admin_question.aspx?act=del&id=" + a2);
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 10);
+            Assert.Contains("A1" + g, b.Get("admin_question.aspx?act=del&id=" + a2));
+            b.AddAnswer(tid, "A3" + g, "5");
+            b.Post("admin_question.aspx?tid=" + tid, "del", b.Tick(a1), "on");
+            HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 5);
 
             b.Get("admin_question_add.aspx?tid=" + tid);
-            Assert.Contains("参数不能为空且只能是数字", b.Post("admin_question_add.aspx?tid=" + tid, "submit", "tid", tid, "question", "A3" + g, "ps", "many"));
+            Assert.Contains("参数不能为空且只能是数字", b.Post("admin_question_add.aspx?tid=" + tid, "submit", "tid", tid, "question", "A4" + g, "ps", "many"));
             Assert.Contains("参数不能为空且只能是数字", b.Get("admin_question.aspx?tid=x"));
         }
 
@@ -62,6 +66,8 @@ namespace Sellerex.Tests
             string found = b.Get("admin_title.aspx?sid=" + sid + "&k=Fruit" + g.Substring(0, 6));
             Assert.Contains("Fruit" + g, found);
             Assert.DoesNotContain("Colour" + g, found);
+            b.Get("admin_title.aspx?k=Fruit" + g + "&sid=");
+            Assert.Contains("<span id=\"recordlbl\">1</span>", b.Post("admin_title.aspx?k=Fruit" + g + "&sid=", "__doPostBack:next"));
             found = b.Get("admin_question.aspx?k=Red" + g);
             Assert.Contains("admin_question.aspx?tid=" + t1 + "'>Colour" + g, found);
             Assert.Contains("List " + g, found);
@@ -69,6 +75,10 @@ namespace Sellerex.Tests
             string form = b.Get("admin_title_modify.aspx?id=" + t1 + "&sid=" + sid);
             Assert.Contains("value=\"Colour" + g + "\"", form);
             Assert.Contains("<option value=\"1\" selected>单选", form);
+            string err = b.Post("admin_title_modify.aspx?id=" + t1 + "&sid=" + sid, "submit", "sid", sid, "title", "Fruit" + g, "ms", "1", "listType", "1", "listRows", "2");
+            Assert.Contains("已经存在此投票问题", err);
+            Assert.Contains("&amp;sid=" + sid + "\">点击返回", err);
+            b.Get("admin_title_modify.aspx?id=" + t1 + "&sid=" + sid);
             Assert.Contains("标题信息修改成功", b.Post("admin_title_modify.aspx?id=" + t1 + "&sid=" + sid, "submit",
                 "sid", sid, "title", "Shade" + g, "ms", "2", "listType", "2", "listRows", "3"));
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "Shade" + g, "多选", 0);

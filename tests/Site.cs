@@ -91,6 +91,7 @@ namespace Sellerex.Tests
         {
             Last = client.GetAsync(path).Result;
             page = Last.Content.ReadAsStringAsync().Result;
+            client.DefaultRequestHeaders.Referrer = new Uri(client.BaseAddress, path);
             return page;
         }
 
