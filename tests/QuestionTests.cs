@@ -33,7 +33,9 @@ namespace Sellerex.Tests
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 7);
 
             Assert.Contains("value=\"A1" + g + "\"", b.Get("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid));
-            Assert.Contains("&amp;tid=" + tid + "\">点此返回操作", b.Post("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid, "submit", "question", "A1" + g, "ps", "10", "ttid", tid));
+            string done = b.Post("admin_question_modify.aspx?id=" + a1 + "&tid=" + tid, "submit", "question", "A1" + g, "ps", "10", "ttid", tid);
+            Assert.Contains("修改信息成功", done);
+            Assert.Contains("&amp;tid=" + tid + "\">点此返回操作", done);
             HasCount(b.Get("admin_title.aspx?sid=" + sid), "T" + g, "单选", 14);
 
             b.Get("admin_question.aspx?act=del&id=" + a2);
