@@ -38,14 +38,12 @@ namespace sellerex
         {
             try
             {
-                OleDbCommand summoner = new OleDbCommand(sql, connection);
-                OleDbDataReader reader = summoner.ExecuteReader();
+                OleDbCommand command = new OleDbCommand(sql, connection);
+                OleDbDataReader reader = command.ExecuteReader();
 
                 DataTable tbl_userinfo = new DataTable();
-                DataColumn column = new DataColumn();
-
-                column = tbl_userinfo.Columns.Add("FirstColumn", System.Type.GetType("System.String"));
-                column = tbl_userinfo.Columns.Add("SecondColumn", System.Type.GetType("System.String"));
+                tbl_userinfo.Columns.Add("FirstColumn", System.Type.GetType("System.String"));
+                tbl_userinfo.Columns.Add("SecondColumn", System.Type.GetType("System.String"));
                 while (reader.Read())
                 {
                     tbl_userinfo.Rows.Add("姓名:", reader.GetString(0));
