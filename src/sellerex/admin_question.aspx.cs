@@ -241,30 +241,30 @@ namespace sellerex
 
         protected void del_Click(object sender, EventArgs e)
         {
-            string sid = "";
+            string ids = "";
             foreach (DataGridItem di in table2.Items)
             {
                 CheckBox chk = (CheckBox)di.FindControl("choosechk");
                 if (chk.Checked == true)
                 {
-                    sid = sid + chk.ToolTip.Trim() + ",";
+                    ids = ids + chk.ToolTip.Trim() + ",";
                 }
             }
 
             //判断是否有选择要删除的项目
-            if (string.IsNullOrEmpty(sid))
+            if (string.IsNullOrEmpty(ids))
             {
                 sellerex.function.showErr("没有选中要删除的答案", Response, Request);
             }
 
             //去掉最后的逗号
-            sid = sid.Substring(0, sid.Length - 1);
+            ids = ids.Substring(0, ids.Length - 1);
 
             OleDbConnection oleConn = new conn().CreateConnection();
             try
             {
                 //减去所选答案的票数
-                OleDbCommand cmd = new OleDbCommand("select * from xh_question where id in (" + sid.Trim() + ")", oleConn);
+                OleDbCommand cmd = new OleDbCommand("select * from xh_question where id in (" + ids.Trim() + ")", oleConn);
                 OleDbDataReader dr = cmd.ExecuteReader();
                 OleDbCommand update = new OleDbCommand("update xh_title set vcount=vcount - ? where id=?", oleConn);
                 while (dr.Read())
@@ -276,7 +276,7 @@ namespace sellerex
                 }
                 dr.Close();
 
-                cmd.CommandText = "delete from xh_question where id in (" + sid.Trim() + ")";
+                cmd.CommandText = "delete from xh_question where id in (" + ids.Trim() + ")";
                 cmd.ExecuteNonQuery();
             }
             finally
