@@ -13,7 +13,7 @@ namespace sellerex
 {
     public class GetCode : System.Web.UI.Page
     {
-        const string str = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+        const string chars = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         protected System.Web.UI.HtmlControls.HtmlForm form1;
 
         protected void Page_Load(object sender, System.EventArgs e)
@@ -42,7 +42,7 @@ namespace sellerex
                         rng.GetBytes(buffer);
                     }
                     while (buffer[0] >= 252);
-                    list += str.Substring(buffer[0] % 36, 1);
+                    list += chars.Substring(buffer[0] % chars.Length, 1);
                 }
             }
             return list;
