@@ -188,7 +188,7 @@ namespace sellerex
             bool result = true;
             for (int i = 0; i < s.Length; i++)
             {
-                if (s[i] < 48 || s[i] > 57)
+                if (s[i] < '0' || s[i] > '9')
                 {
                     result = false;
                     break;
