@@ -213,7 +213,7 @@ namespace sellerex
 
         protected void First_Click(object sender, EventArgs e)
         {
-            string ss = ((LinkButton)sender).CommandArgument.ToString();
+            string ss = ((LinkButton)sender).CommandArgument;
             switch (ss)
             {
                 case "FIRST":

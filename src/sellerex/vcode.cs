@@ -28,11 +28,7 @@ namespace sellerex
 
         public string SystemUrl()
         {
-            string Url = "";
-            Url = cfg.getSystemUrl();
-            Url = Url + "vote.aspx?sid=" + function.nohtml(Request["id"].ToString());
-
-            return Url;
+            return cfg.getSystemUrl() + "vote.aspx?sid=" + function.nohtml(Request["id"].ToString());
         }
     }
 }
